@@ -144,7 +144,9 @@ public class AdManager : MonoBehaviour {
 	/// </summary> 
 	void Start()
 	{
-
+		if (showBanner) { ShowBanner(); }
+		if (showInterstitial) { ShowInterstitial(); }
+		if (showStartApp) { ShowStartApp(); }
 	}// End of start
 
 	void Update()
@@ -175,7 +177,7 @@ public class AdManager : MonoBehaviour {
 		Debug.Log("isStartAppInterstitialLoaded" + isStartAppInterstitialLoaded);
 		Debug.Log("isUnityAdsLoaded" + isUnityAdsLoaded);
 
-		
+		if (showBannerWhenSceneLoaded) { ShowBanner(); }
 
 	}
 
@@ -276,6 +278,7 @@ public class AdManager : MonoBehaviour {
 		if (Advertisement.IsReady(zone))
 		{
 			Advertisement.Show(zone, options);
+			StartCoroutine(WaitForAd());
 		}
 	}// UnityAds show Ad
 

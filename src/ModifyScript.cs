@@ -136,6 +136,11 @@ public class ModifyScript : MonoBehaviour {
 	
 	void DecalUpdate(int d)
 	{
+		try{
+			rightProjector.GetComponent<Projector>().material = decals[d];
+		}catch{
+			rightProjector.GetComponent<Projector>().material = decals[0];
+		}
 	}
 	void HoodUpdate(int h)
 	{
