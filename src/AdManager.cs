@@ -98,7 +98,11 @@ public class AdManager : MonoBehaviour {
 
 		if (loadUnityAds == true)
 		{
+#if UNITY_IOS
+			Advertisement.Initialize(iOSGameID, isTest);
+#else
 			Advertisement.Initialize(androidGameID, isTest);
+#endif
 		}
 
 		if (!GoogleMobileAd.IsInited) { GoogleMobileAd.Init(); }
@@ -206,6 +210,7 @@ public class AdManager : MonoBehaviour {
 						{
 							ShowInterstitial();
 						}
+						else { LoadLevel(); }
 						Debug.Log("ShowInterstitial();");
 					}
 					else
@@ -223,6 +228,7 @@ public class AdManager : MonoBehaviour {
 						{
 							ShowStartApp();
 						}
+						else { LoadLevel(); }
 						Debug.Log("ShowStartApp();");
 					}
 					else
@@ -240,6 +246,7 @@ public class AdManager : MonoBehaviour {
 						{
 							ShowAd();
 						}
+						else { LoadLevel(); }
 						Debug.Log("ShowAd();");
 					}
 					else
@@ -476,7 +483,7 @@ public class AdManager : MonoBehaviour {
 
 	public void StartAppLoadVideoAd()
 	{
-		StartAppWrapper.loadAd(StartAppWrapper.AdMode.REWARDED_VIDEO, this.adEventListener);
+		StartAppWrapper.loadAd(StartAppWrapper.AdMode.REWARDED_VIDEO, new AdEventListenerImplementation { isVideo = true });
 		Debug.Log("StartAppLoadVideoAd");
 	}
 
@@ -500,10 +507,11 @@ public class AdManager : MonoBehaviour {
 
 	public class AdEventListenerImplementation : StartAppWrapper.AdEventListener
 	{
+		public bool isVideo;
 		public void onReceiveAd()
 		{
 			Debug.Log("Ad received");
-			isStartAppInterstitialLoaded = true;
+			if (!isVideo) { isStartAppInterstitialLoaded = true; }
 		}// end of onReceiveAd
 		public void onFailedToReceiveAd()
 		{

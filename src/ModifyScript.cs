@@ -123,12 +123,11 @@ public class ModifyScript : MonoBehaviour {
 		foreach (var obj in spoilers) {
 			obj.SetActive(false);
 		}
-		// An out-of-range index is caught and part 0 is shown instead. This throws if the array is
-		// empty.
+		// An out-of-range index is caught and part 0 is shown instead, if the car has any.
 		try{
 			spoilers[s].SetActive(true);	
 		}catch{
-			spoilers[0].SetActive(true);
+			if(spoilers.Length > 0){ spoilers[0].SetActive(true); }
 		}
 
 		
@@ -139,7 +138,7 @@ public class ModifyScript : MonoBehaviour {
 		try{
 			rightProjector.GetComponent<Projector>().material = decals[d];
 		}catch{
-			rightProjector.GetComponent<Projector>().material = decals[0];
+			if(decals.Length > 0){ rightProjector.GetComponent<Projector>().material = decals[0]; }
 		}
 	}
 	void HoodUpdate(int h)
@@ -150,7 +149,7 @@ public class ModifyScript : MonoBehaviour {
 		try{
 			hoods[h].SetActive(true);	
 		}catch{
-			hoods[0].SetActive(true);
+			if(hoods.Length > 0){ hoods[0].SetActive(true); }
 		}
 	}
 	void FrontUpdate(int f)
@@ -161,7 +160,7 @@ public class ModifyScript : MonoBehaviour {
 		try{
 			fronts[f].SetActive(true);	
 		}catch{
-			fronts[0].SetActive(true);
+			if(fronts.Length > 0){ fronts[0].SetActive(true); }
 		}
 
 	}
@@ -173,7 +172,7 @@ public class ModifyScript : MonoBehaviour {
 		try{
 			rears[r].SetActive(true);
 		}catch{
-			rears[0].SetActive(true);
+			if(rears.Length > 0){ rears[0].SetActive(true); }
 		}
 
 
@@ -186,7 +185,7 @@ public class ModifyScript : MonoBehaviour {
 		try{
 			exhausts[e].SetActive(true);	
 		}catch{
-			exhausts[0].SetActive(true);
+			if(exhausts.Length > 0){ exhausts[0].SetActive(true); }
 		}
 
 		
@@ -199,7 +198,7 @@ public class ModifyScript : MonoBehaviour {
 		try{
 			sides[s].SetActive(true);
 		}catch{
-			sides[0].SetActive(true);
+			if(sides.Length > 0){ sides[0].SetActive(true); }
 		}
 
 		
@@ -229,6 +228,7 @@ public class ModifyScript : MonoBehaviour {
 		if (val != oldSuspensionDistance) {
 			foreach(WheelCollider w in cols) {
 				w.suspensionDistance = val;
+				w.center = new Vector3(w.center.x, -(val * 0.6f),w.center.z);
 			}
 			oldSuspensionDistance = val;
 		}

@@ -58,7 +58,7 @@ public class SelectCar : MonoBehaviour
 	/// </summary>
 	void Start()
 	{
-		counter = PlayerPrefs.GetInt("ChoseCarInt");
+		counter = PlayerPrefs.GetInt("ChoseCarInt") - 1;
 		Ileri();
 		
 		
@@ -147,14 +147,14 @@ public class SelectCar : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Only when every price from index 1 up is 0 is the default table filled in. Finding any
-	/// nonzero entry ends the loop early.
+	/// Only when no price from index 1 up is saved yet (all read 0) is the default table filled in;
+	/// saved zeros are bought cars. Finding any saved or nonzero entry ends the loop early.
 	/// </summary>
 	public void Control()
 	{
 		for (int i = 1; i < scoreList.Length; i++)
 		{
-			_Control = (scoreList[i] == 0) ? true  : false;
+			_Control = (scoreList[i] == 0 && !PlayerPrefs.HasKey(carList[i].name)) ? true  : false;
 			if(!_Control)
 			{
 				i = scoreList.Length;//Eğer bir tanesi 0 dan farklı şu anda değiştiriliyor olabilir diye ihtimali ortadan kaldırıyor.

@@ -287,6 +287,7 @@ namespace UnityEngine
 
 		public static int GetInt(string key) => ints.GetValueOrDefault(key);
 		public static float GetFloat(string key) => floats.GetValueOrDefault(key);
+		public static bool HasKey(string key) => ints.ContainsKey(key) || floats.ContainsKey(key);
 		public static void SetInt(string key, int value) => ints[key] = value;
 		public static void SetFloat(string key, float value) => floats[key] = value;
 

@@ -25,6 +25,7 @@ public class GarageTests
 		Console.SetOut(output);
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.SetFloat("MaxScore1", 1000);
+		PlayerPrefs.SetInt("ChoseCarInt", 1);
 		Time.timeScale = 1;
 		AdManager.isThereAnError = false;
 		AdManager.loadLevelWhenAdClosed = true;
@@ -82,6 +83,10 @@ public class GarageTests
 		PlayerPrefs.SetFloat("Car2", 700);
 		Game.Start();
 		Assert.Equal(new[] { 0f, 0, 1000 }, Prices);
+		PlayerPrefs.SetFloat("Car2", 0);
+		Game.Start();
+		Assert.Equal(new[] { 0f, 0, 0 }, Prices);
+		PlayerPrefs.DeleteAll();
 		var select = Find<SelectCar>();
 		select.artir = false;
 		select.scoreList = new float[3];
@@ -94,6 +99,8 @@ public class GarageTests
 	{
 		var select = Find<SelectCar>();
 		var shown = select.activeCar;
+		Assert.Equal("Car1(Clone)", Find<ModifyScript>().gameObject.name);
+		Assert.Equal(1, PlayerPrefs.GetInt("ChoseCarInt"));
 		Press("SelectCar Ileri");
 		Assert.False(shown);
 		Assert.Equal("Car2(Clone)", Find<ModifyScript>().gameObject.name);
@@ -297,7 +304,6 @@ public class GarageTests
 	[Fact]
 	public void EachCarRestoresItsOwnSavedParts()
 	{
-		PlayerPrefs.SetInt("ChoseCarInt", 0);
 		PlayerPrefs.SetInt("Car1(Clone)spoiler", 1);
 		Game.Start();
 		Assert.True(Find<ModifyScript>().spoilers[1].activeSelf);
@@ -317,6 +323,14 @@ public class GarageTests
 			Assert.Equal(0.3f, wheel.suspensionDistance);
 			Assert.Equal(-0.18f, wheel.center.y, 0.0001f);
 		});
+		car.suspensionDistance = 0.5f;
+		Engine.Frame();
+		Assert.All(car.cols, wheel => Assert.Equal(-0.3f, wheel.center.y, 0.0001f));
+		Find<SelectCar>().carList[2].GetComponent<ModifyScript>().spoilers = new GameObject[0];
+		Press("SelectCar Geri");
+		Engine.Frame();
+		Assert.NotEmpty(Find<ModifyScript>().cols);
+		Assert.DoesNotContain("Exception", output.ToString());
 	}
 
 	[Fact]
@@ -463,7 +477,9 @@ public class GarageTests
 		AdManager.isThereAnError = true;
 		Press("AdManager StartAppLoadAd");
 		Assert.True(AdManager.isStartAppInterstitialLoaded);
+		AdManager.isStartAppInterstitialLoaded = false;
 		Press("AdManager StartAppLoadVideoAd");
+		Assert.False(AdManager.isStartAppInterstitialLoaded);
 		Press("AdManager ShowStartApp");
 		Assert.True(AdManager.isStartAppVideoLoaded);
 		Assert.False(AdManager.isThereAnError);
