@@ -15,6 +15,8 @@ using Object = UnityEngine.Object;
 public static class Game
 {
 	static readonly List<GameObject> scene = new List<GameObject>();
+	/// <summary>The part category buttons, each named as Modify.WhatIsChange expects.</summary>
+	public static readonly string[] Buttons = { "CAR", "HOOD", "SPOILER", "WHEEL", "FRONT", "SIDE", "COLOR", "REAR", "DECAL", "EXHAUST" };
 
 	static Game()
 	{
@@ -83,7 +85,7 @@ public static class Game
 			typeof(Modify).GetField(points[i] + "Point").SetValue(modify, point);
 		}
 		modify.val = modify.carPoint;
-		foreach (var button in new[] { "CAR", "HOOD", "SPOILER", "WHEEL", "FRONT", "SIDE", "COLOR", "REAR", "DECAL", "EXHAUST" })
+		foreach (var button in Buttons)
 		{
 			Make(button, modifyPanel);
 		}

@@ -17,7 +17,6 @@ using Object = UnityEngine.Object;
 
 public class GarageTests
 {
-	static readonly string[] Buttons = { "CAR", "HOOD", "SPOILER", "WHEEL", "FRONT", "SIDE", "COLOR", "REAR", "DECAL", "EXHAUST" };
 	readonly StringWriter output = new StringWriter();
 
 	public GarageTests()
@@ -195,7 +194,7 @@ public class GarageTests
 	public void EachCategoryButtonMovesTheCameraToItsViewpoint()
 	{
 		OpenCategory("CAR");
-		foreach (var button in Buttons)
+		foreach (var button in Game.Buttons)
 		{
 			Press("Modify WhatIsChange " + button);
 			Assert.True(CameraAt((Transform)typeof(Modify).GetField(button.ToLower() + "Point").GetValue(Find<Modify>())), button);
@@ -207,7 +206,7 @@ public class GarageTests
 	{
 		var car = Find<ModifyScript>();
 		Press("Modify SwitchPanel");
-		foreach (var button in Buttons)
+		foreach (var button in Game.Buttons)
 		{
 			Press("Modify WhatIsChange " + button);
 			Press("Modify Ileri");
