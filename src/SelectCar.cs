@@ -101,13 +101,13 @@ public class SelectCar : MonoBehaviour
 		for (int i = 1; i < scoreList.Length; i++)
 		{
 			if (artir) {
-				resetScoreList = (scoreList [i] < artisMik * (float)i ||
-				                  scoreList [i] > artisMik * (float)i) && scoreList [i] != 0 ? true : false;
+				resetScoreList = (scoreList [i] < artisMik * i ||
+				                  scoreList [i] > artisMik * i) && scoreList [i] != 0;
 				if (resetScoreList) {
-					scoreList [i] = artisMik * (float)i;
+					scoreList [i] = artisMik * i;
 				}
 			} else {
-				resetScoreList = (scoreList [i] > artisMik) && scoreList [i] != 0 ? true : false;
+				resetScoreList = (scoreList [i] > artisMik) && scoreList [i] != 0;
 				if (resetScoreList) {
 					scoreList [i] = artisMik;
 				}
@@ -130,9 +130,7 @@ public class SelectCar : MonoBehaviour
 		// entries as scoreList.
 		for (int i = 0; i < scoreList.Length; i++)
 		{
-			string key  = carList[i].name;
-			float value = scoreList[i];
-			PlayerPrefs.SetFloat(key,value);
+			PlayerPrefs.SetFloat(carList[i].name, scoreList[i]);
 			PlayerPrefs.Save();
 		}
 	}
@@ -141,8 +139,7 @@ public class SelectCar : MonoBehaviour
 	{
 		for (int i = 0; i < scoreList.Length; i++)
 		{
-			string value = carList[i].name;
-			scoreList[i] = PlayerPrefs.GetFloat(value);
+			scoreList[i] = PlayerPrefs.GetFloat(carList[i].name);
 		}
 	}
 	
@@ -154,13 +151,13 @@ public class SelectCar : MonoBehaviour
 	{
 		for (int i = 1; i < scoreList.Length; i++)
 		{
-			_Control = (scoreList[i] == 0 && !PlayerPrefs.HasKey(carList[i].name)) ? true  : false;
-			if(!_Control)
+			noPriceSaved = scoreList[i] == 0 && !PlayerPrefs.HasKey(carList[i].name);
+			if(!noPriceSaved)
 			{
 				i = scoreList.Length;//Eğer bir tanesi 0 dan farklı şu anda değiştiriliyor olabilir diye ihtimali ortadan kaldırıyor.
 			}
 		}
-		if (_Control)
+		if (noPriceSaved)
 		{
 			for ( int i = 1; i < scoreList.Length; i++)
 			{
@@ -173,7 +170,7 @@ public class SelectCar : MonoBehaviour
 			
 		}
 	}
-	private bool _Control;
+	private bool noPriceSaved;
 
 
 	public void UnLockCar()
