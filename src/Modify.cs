@@ -356,15 +356,15 @@ public class Modify : MonoBehaviour {
 	/// The button object's name picks the category: it must be one of the upper-case labels below,
 	/// and its lower-case form becomes the key prefix for unlock state.
 	/// </summary>
-	public void WhatIsChange(GameObject name)
+	public void WhatIsChange(GameObject button)
 	{
 		// Clear runs against the previous category's flags, so a locked part left selected there
 		// drops back to index 0 before the switch.
 		Clear();
 		
-		currentPartName = name.name.ToString().ToLower();
+		currentPartName = button.name.ToLower();
 		
-		switch (name.gameObject.name)
+		switch (button.name)
 		{
 		case "CAR":
 			isCarChange = true;
@@ -541,7 +541,7 @@ public class Modify : MonoBehaviour {
 		}
 		// When the car is locked, every part category is forced off and the screen stays on car
 		// selection.
-		isCarChange = (isCarChange == true || selectCar.girilsinmi == false) ? true : false;
+		isCarChange = isCarChange == true || selectCar.girilsinmi == false;
 
 		isHoodChange = isHoodChange && selectCar.girilsinmi;
 		isSpoilerChange = isSpoilerChange && selectCar.girilsinmi;
@@ -606,11 +606,11 @@ public class Modify : MonoBehaviour {
 	{
 		maxScore = PlayerPrefs.GetFloat("MaxScore1");
 
-		float val = currentPart * artisMik;
+		float price = currentPart * artisMik;
 		
-		if (val <= maxScore)
+		if (price <= maxScore)
 		{
-			PlayerPrefs.SetFloat("MaxScore1",maxScore - val);
+			PlayerPrefs.SetFloat("MaxScore1",maxScore - price);
 			// Marking the part -1 makes Check treat it as owned from then on.
 			car.SetPref(prefString, -1);
 			car.SavePrefs();
