@@ -1,6 +1,6 @@
-// One test a job of ../shared/jobs.md, then the rules they rest on, all through the example's garage
-// scene and the engine stand-in's frame step. The engine's state is static, so the tests run one at
-// a time, each from its own start.
+// One test for each thing the garage does, then the rules they rest on, all through the example's
+// garage scene and the engine stand-in's frame step. The engine's state is static, so the tests run
+// one at a time, each from its own start.
 using System;
 using System.Diagnostics;
 using System.IO;
