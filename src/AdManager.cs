@@ -260,7 +260,7 @@ public class AdManager : MonoBehaviour {
 		}
 		
 		
-	}// adByCaller
+	}// AdCircle
 
 	//------------------------------------------- Unity Ads
 	public void Reload()
